@@ -130,13 +130,15 @@ public class LevelManager : MonoBehaviour
 	public void enter_in_boost(GameObject obj)
 	{
 		IRDSPlayerControls playercontrols = car.GetComponent<IRDSPlayerControls>();
-		// This local hides the levelirds field. The field used by obstacle and stopnitro is not
-		// set here.
+		// This local hides the levelirds field, which instancecar sets for obstacle and stopnitro.
 		IRDSLevelLoadVariables levelirds = GameObject.Find("LevelLoad").GetComponent<IRDSLevelLoadVariables>();
 		IRDSControlAsigment controlAsigments = levelirds.controlAsigments;
 		levelirds.controlAsigments.mobileControlSelected=3;
 		MobileControls = GameObject.Find("MobileControls");
-		MobileControls.SetActive(false);
+		if(MobileControls!=null)
+		{
+			MobileControls.SetActive(false);
+		}
 		// The car's controls are copied from the level's assignment, so mobileControlSelected must
 		// be changed before this call.
 		PlayerControlsAsigment(ref playercontrols,controlAsigments);
@@ -346,7 +348,8 @@ public class LevelManager : MonoBehaviour
 		campos.changeView(TheCamera[0]);
 		campos.changeTarget();
 		IRDSPlayerControls playercontrols = car.GetComponent<IRDSPlayerControls>();
-		IRDSLevelLoadVariables levelirds = GameObject.Find("LevelLoad").GetComponent<IRDSLevelLoadVariables>();
+		// Sets the field that obstacle and stopnitro use.
+		levelirds = GameObject.Find("LevelLoad").GetComponent<IRDSLevelLoadVariables>();
 		IRDSControlAsigment controlAsigments = levelirds.controlAsigments;
 		// In the editor, the scene's control selection is kept.
 		if(!Application.isEditor)
