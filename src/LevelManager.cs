@@ -134,7 +134,10 @@ public class LevelManager : MonoBehaviour
 		IRDSLevelLoadVariables levelirds = GameObject.Find("LevelLoad").GetComponent<IRDSLevelLoadVariables>();
 		IRDSControlAsigment controlAsigments = levelirds.controlAsigments;
 		levelirds.controlAsigments.mobileControlSelected=3;
-		MobileControls = GameObject.Find("MobileControls");
+		if(MobileControls==null)
+		{
+			MobileControls = GameObject.Find("MobileControls");
+		}
 		if(MobileControls!=null)
 		{
 			MobileControls.SetActive(false);
@@ -340,7 +343,10 @@ public class LevelManager : MonoBehaviour
 		input=car.GetComponent<IRDSCarControllInput>();
 		input.startEngine=true;
 		campos = Camera.main.gameObject.GetComponent<IRDSCarCamera>();
-		MobileControls = GameObject.Find("MobileControls");
+		if(MobileControls==null)
+		{
+			MobileControls = GameObject.Find("MobileControls");
+		}
 		if(car.GetComponent<IRDSCarControllInput>()!=null)
 		{
 			campos.AddOpponent(car.GetComponent<IRDSCarControllInput>());
@@ -577,7 +583,7 @@ public class LevelManager : MonoBehaviour
 			txt_score.Text=score.ToString();
 			// Rigidbody speed in m/s times 2.237 gives miles per hour. It is floored and clamped
 			// to 0..999.
-			txt_speed.Text=Mathf.Clamp(Mathf.Floor(car.rigidbody.velocity.magnitude*MphtoMps),0,999).ToString() +"klm";
+			txt_speed.Text=Mathf.Clamp(Mathf.Floor(car.rigidbody.velocity.magnitude*MphtoMps),0,999).ToString() +"mph";
 		}
 		if(Application.loadedLevelName!="Menu")
 		{
@@ -600,7 +606,7 @@ public class LevelManager : MonoBehaviour
 			Vector3 newpos = hit.point;
 			newpos.y=newpos.y +1;
 			car.transform.position= newpos;
-			car.transform.eulerAngles = hit.normal;	
+			car.transform.rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);	
 		}
 	}
 	

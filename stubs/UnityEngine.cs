@@ -296,6 +296,14 @@ namespace UnityEngine
 
 	public struct Quaternion
 	{
+		public float x, y, z, w;
+		// The shortest rotation that turns the unit vector from onto the unit vector to.
+		public static Quaternion FromToRotation(Vector3 from, Vector3 to)
+		{
+			Quaternion q = new Quaternion { x = from.y * to.z - from.z * to.y, y = from.z * to.x - from.x * to.z, z = from.x * to.y - from.y * to.x, w = 1 + from.x * to.x + from.y * to.y + from.z * to.z };
+			float n = MathF.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return new Quaternion { x = q.x / n, y = q.y / n, z = q.z / n, w = q.w / n };
+		}
 	}
 
 	public struct RaycastHit

@@ -125,7 +125,7 @@ public class LevelTests
 		lm.score = 300;
 		lm.car.rigidbody.velocity = new Vector3(0, 0, 10);
 		Time.Run(0.02f);
-		Assert.Equal(("300", "22klm"), (lm.txt_score.Text, lm.txt_speed.Text));
+		Assert.Equal(("300", "22mph"), (lm.txt_score.Text, lm.txt_speed.Text));
 	}
 
 	[Fact]
@@ -160,6 +160,8 @@ public class LevelTests
 		GameObject[] bots = GameObject.FindGameObjectsWithTag("Bot");
 		Assert.Equal(5, bots.Length);
 		Assert.All(bots, b => Assert.Contains(b.transform.position.z, new[] { 100f, 200f, 300f }));
+		Send("instancecar");
+		Assert.Equal("MobileControls", lm.MobileControls.name);
 	}
 
 	[Fact]
@@ -179,6 +181,8 @@ public class LevelTests
 		Assert.Equal(3, GameObject.Find("LevelLoad").GetComponent<IRDSLevelLoadVariables>().controlAsigments.mobileControlSelected);
 		Assert.Equal(3, lm.car.GetComponent<IRDSPlayerControls>().mobileControlSelected);
 		Assert.Null(GameObject.Find("MobileControls"));
+		// The hidden controls are kept, though a lookup by name no longer finds them.
+		Assert.Equal("MobileControls", lm.MobileControls.name);
 		Assert.Equal(4321, PlayerPrefs.GetInt("money"));
 	}
 
