@@ -313,7 +313,7 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		public Vector3 position, eulerAngles;
+		public Vector3 position;
 		public Quaternion rotation;
 	}
 
