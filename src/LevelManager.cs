@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class LevelManager : MonoBehaviour
 {
-	private const float MphtoMps = 2.237f;
+	private const float MpsToMph = 2.237f;
 	public bool controlPc;
 	public AudioSource son;
 	public ParticleSystem parcoeur;
@@ -583,7 +583,7 @@ public class LevelManager : MonoBehaviour
 			txt_score.Text=score.ToString();
 			// Rigidbody speed in m/s times 2.237 gives miles per hour. It is floored and clamped
 			// to 0..999.
-			txt_speed.Text=Mathf.Clamp(Mathf.Floor(car.rigidbody.velocity.magnitude*MphtoMps),0,999).ToString() +"mph";
+			txt_speed.Text=Mathf.Clamp(Mathf.Floor(car.rigidbody.velocity.magnitude*MpsToMph),0,999).ToString() +"mph";
 		}
 		if(Application.loadedLevelName!="Menu")
 		{
