@@ -325,8 +325,8 @@ public class LevelManager : MonoBehaviour
 			GameObject[] pits = GameObject.FindGameObjectsWithTag("PitEntrance");
 			// A pit entrance is chosen at random, not by distance. At least one object tagged
 			// PitEntrance must exist.
-			GameObject nearest = pits[UnityEngine.Random.Range(0,pits.Length)];
-			car = Instantiate(voiture,nearest.transform.position,nearest.transform.rotation) as GameObject;
+			GameObject pit = pits[UnityEngine.Random.Range(0,pits.Length)];
+			car = Instantiate(voiture,pit.transform.position,pit.transform.rotation) as GameObject;
 		}
 		else if (car!=null)
 		{
