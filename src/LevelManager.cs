@@ -339,7 +339,6 @@ public class LevelManager : MonoBehaviour
 			car = Instantiate(voiture,pos,rotation) as GameObject;
 		}
 		car.name="car";
-		IRDSDrivetrain drivetrain=car.GetComponent<IRDSDrivetrain>();
 		input=car.GetComponent<IRDSCarControllInput>();
 		input.startEngine=true;
 		campos = Camera.main.gameObject.GetComponent<IRDSCarCamera>();
