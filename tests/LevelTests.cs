@@ -5,7 +5,7 @@ using Xunit;
 // The tests share the stand-in engine's static scene.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of the level (J1 to J15), then the rules that they rest on. Each test loads the example's level.
+// One test a job of the level, then the rules that they rest on. Each test loads the example's level.
 public class LevelTests
 {
 	LevelManager lm;
@@ -40,7 +40,7 @@ public class LevelTests
 	void Joystick(string message, string name, float x) => Send(message, new MovingJoystick { joystickName = name, joystickAxis = new Vector2(x, 1) });
 
 	[Fact]
-	public void J1_StartAndCountdown()
+	public void StartAndCountdown()
 	{
 		ads.interstitialLoaded = false;
 		Time.Run(0.02f);
@@ -58,7 +58,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J2_EndScoresSavesAndArmsTouches()
+	public void EndScoresSavesAndArmsTouches()
 	{
 		GameManager gm = GameManager.me;
 		(gm.inlevel, gm.lvl[3], gm.money) = (3, 0, 1000);
@@ -85,7 +85,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J3_TouchOnTheLeftLoadsTheMenu()
+	public void TouchOnTheLeftLoadsTheMenu()
 	{
 		lm.menu_active = true;
 		Touch(100);
@@ -94,7 +94,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J4_ButtonsSetFlagsAndBoostEffects()
+	public void ButtonsSetFlagsAndBoostEffects()
 	{
 		string[] all = { "boost", "up", "down", "left", "right" };
 		Finger(true, all);
@@ -109,7 +109,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J5_HeldButtonsDriveTheCar()
+	public void HeldButtonsDriveTheCar()
 	{
 		Spawn();
 		Finger(true, "up", "down", "left", "right");
@@ -119,7 +119,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J6_HudShowsScoreAndSpeed()
+	public void HudShowsScoreAndSpeed()
 	{
 		Spawn();
 		lm.score = 300;
@@ -129,7 +129,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J7_JoysticksFollowTheStick()
+	public void JoysticksFollowTheStick()
 	{
 		Joystick("On_JoystickMove", "Move", 0.5f);
 		Joystick("On_JoystickMove", "Look", -1);
@@ -141,7 +141,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J8_CarAndBotsSpawn()
+	public void CarAndBotsSpawn()
 	{
 		GameManager.me.incar = 1;
 		GameObject.Find("LevelLoad").GetComponent<IRDSLevelLoadVariables>().controlAsigments.throttleAxis = "Vertical";
@@ -165,7 +165,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J9_UpgradesSetTheCar()
+	public void UpgradesSetTheCar()
 	{
 		Spawn();
 		IRDSDrivetrain d = lm.car.GetComponent<IRDSDrivetrain>();
@@ -173,7 +173,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J10_BoostZoneSelectsControlSetThree()
+	public void BoostZoneSelectsControlSetThree()
 	{
 		Spawn();
 		GameManager.me.money = 4321;
@@ -187,7 +187,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J11_ObstacleScoresAndStartsNitro()
+	public void ObstacleScoresAndStartsNitro()
 	{
 		Spawn();
 		Send("obstacle");
@@ -198,7 +198,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J12_EndPanelDismissed()
+	public void EndPanelDismissed()
 	{
 		Spawn();
 		lm.menu_fin.SetActive(true);
@@ -210,7 +210,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J13_RestartPutsTheCarAboveTheNearestWaypoint()
+	public void RestartPutsTheCarAboveTheNearestWaypoint()
 	{
 		Spawn();
 		lm.car.transform.position = new Vector3(4, 0, 190);
@@ -221,7 +221,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J14_ChangeCamShowsTheNextView()
+	public void ChangeCamShowsTheNextView()
 	{
 		Spawn();
 		Send("ChangeCam");
@@ -229,7 +229,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J15_ProgressIsReadBackOnLoad()
+	public void ProgressIsReadBackOnLoad()
 	{
 		GameManager gm = GameManager.me;
 		(gm.money, gm.inlevel, gm.lvl[5]) = (777, 5, 42);
